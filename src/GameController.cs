@@ -119,7 +119,7 @@ public class GameController : MonoBehaviour {
 		float toppanelHeight = 0.53125f * toppanelWidth;
 		offset = new Vector3(toppanelWidth, toppanelHeight);
 
-		Vector2 worldSquaredSize = worldSize - offset;
+		Vector2 worldSquaredSize = worldSize - (Vector3)offset;
 		Vector2 worldSizeDif = worldSquaredSize - new Vector2(WIDTH, HEIGHT);
 	
 

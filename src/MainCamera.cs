@@ -8,6 +8,8 @@ public class MainCamera : MonoBehaviour {
 	Material inverse;
 	Material anaglyph;
 	Material blur;
+	Material flash;
+	float flashTime = float.MaxValue;
 
     [Range(0.0f, 0.02f)] public float maxIntensity= 0.2f;
     public float duration = 2;
@@ -32,9 +34,15 @@ public class MainCamera : MonoBehaviour {
 		inverse = new Material(Shader.Find("Unlit/InverseColorShader"));
 		anaglyph = new Material(Shader.Find("Unlit/AnaglyphEffectShader"));
 		blur = new Material(Shader.Find("Unlit/BlurEffectShader"));
+		flash = white;
 	}
 	
 	public void calculateEffects(float chaosValue, float chaosExtraValue) {
+		// Chaos drives the anaglyph and the clutter of background memes drives the blur.
+		anaglyphIntensity = chaosValue * maxIntensity;
+		blurIntensity = chaosExtraValue * maxIntensity;
+		isAnaglyph = anaglyphIntensity > 0;
+		isBlur = blurIntensity > 0;
     }
 
     public void StartShake() {
@@ -47,7 +55,34 @@ public class MainCamera : MonoBehaviour {
     }
 
     public void OnExplode() {
+        // A white or an inverse flash, fading along damper over duration.
+        flash = Random.Range(0, 2) == 0 ? white : inverse;
+        flashTime = 0;
     }
+
+	void Update() {
+		flashTime += Time.deltaTime;
+		intensity = flashTime < duration ? damper.Evaluate(flashTime / duration) : 0;
+	}
+
+	void OnRenderImage(RenderTexture source, RenderTexture destination) {
+		anaglyph.SetFloat("_Intensity", anaglyphIntensity);
+		blur.SetFloat("_Intensity", blurIntensity);
+		flash.SetFloat("_Intensity", intensity);
+		var image = source;
+		if (isAnaglyph) image = pass(image, source, anaglyph);
+		if (isBlur) image = pass(image, source, blur);
+		if (intensity > 0) image = pass(image, source, flash);
+		Graphics.Blit(image, destination);
+		if (image != source) RenderTexture.ReleaseTemporary(image);
+	}
+
+	RenderTexture pass(RenderTexture image, RenderTexture source, Material material) {
+		var target = RenderTexture.GetTemporary(image.width, image.height);
+		Graphics.Blit(image, target, material);
+		if (image != source) RenderTexture.ReleaseTemporary(image);
+		return target;
+	}
 
     IEnumerator Shake() {
         while (true) {

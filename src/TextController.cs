@@ -60,6 +60,7 @@ public class TextController : MonoBehaviour {
         baseSpawnTime = 2;
       }
       timeToNextSpawn = Random.Range(baseSpawnTime, baseSpawnTime * 2.5f);
+      spawnText();
     }
   }
 

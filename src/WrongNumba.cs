@@ -32,7 +32,7 @@ public class WrongNumba : MonoBehaviour {
         GameController.instance.texts.spawnText();
 
         // Removed again in Update when the lifetime runs out.
-        GameController.instance.effects.currentMemes.Add(EffectTypes.Number);
+        GameController.instance.effects.currentMemes.Add(EffectsController.WRONG_NUMBA);
     }
 	
 	void Update () {
@@ -41,7 +41,7 @@ public class WrongNumba : MonoBehaviour {
         {
             // Destroy is deferred to the end of the frame, so the final strip below still runs.
             Destroy(gameObject);
-            GameController.instance.effects.currentMemes.Remove(EffectTypes.Number);
+            GameController.instance.effects.currentMemes.Remove(EffectsController.WRONG_NUMBA);
 
             GameObject[] Illuminatis = GameObject.FindGameObjectsWithTag("Illuminati");
 
