@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -47,9 +48,17 @@ static class Play {
     get { return GameController.instance; }
   }
 
-  // The objects of that name in the scene, prefabs left out.
-  public static System.Collections.Generic.List<GameObject> All(string name) {
-    return Engine.sceneObjects.FindAll(go => go.name == name && go.transform.root.name != "Prefabs");
+  // The objects in the scene, prefabs left out.
+  static List<GameObject> scene() {
+    return Engine.sceneObjects.FindAll(go => go.transform.root.name != "Prefabs");
+  }
+
+  public static List<GameObject> All(string name) {
+    return scene().FindAll(go => go.name == name);
+  }
+
+  public static List<T> Each<T>() where T : Component {
+    return scene().FindAll(go => go.GetComponent<T>()).ConvertAll(go => go.GetComponent<T>());
   }
 
   public static GameObject Object(string name) {
@@ -65,6 +74,17 @@ static class Play {
     Start(saved);
     Do("click Play", "wait 10.1");
     return GameObject.FindGameObjectsWithTag("Illuminati")[0].GetComponent<Illuminati>();
+  }
+
+  // Illuminati spawned at once, as the controller spawns them in that round.
+  public static List<Illuminati> Spawn(int round, int count) {
+    var before = Each<Illuminati>();
+    Game.round = round;
+    for (int i = 0; i < count; i++) {
+      Game.illuminaties.Invoke("illuminatiSpawn", 0);
+    }
+    Do("wait 0.04");
+    return Each<Illuminati>().FindAll(i => !before.Contains(i));
   }
 
   public static int Lane(Illuminati illuminati) {
