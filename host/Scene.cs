@@ -18,7 +18,7 @@ public static class Scene {
   static readonly int[] costs = { 5, 7, 5, 10, 15, 12, 20, 8, 10, 12, 25 };
   static readonly int[] menuCosts = { 0, 0, 0, 300, 1000, 800, 1200, 400, 600, 700, 1500 };
   // The background memes by EffectsController id, each bought in the memes menu.
-  static readonly string[] backgroundMemes = { "Yolooo", "Granma", "WallyBackground", "FrogBackground", "MtnDewBackground", "Reporter", "Kid",
+  public static readonly string[] backgroundMemes = { "Yolooo", "Granma", "WallyBackground", "FrogBackground", "MtnDewBackground", "Reporter", "Kid",
     "Brother", "DoritosBackground", "Approved", "Chicken", "Cowboy", "DatBoi", "Pizza", "RedDance", "SaxGuy", "SnoopDogg", "Twerk",
     "WomanDance", "JohnCena", "Bill", "Gaben", "Dog" };
 
@@ -183,7 +183,9 @@ public static class Scene {
     effects.sparksPrefab = animated("Sparks", 0.5f);
     effects.sparksLargePrefab = animated("SparksLarge", 0.5f);
     effects.partsPrefab = animated("Parts", 0.5f);
-    effects.sparksDustPrefab = sprite("SparksDust", 4, 4, 0);
+    effects.sparksDustPrefab = sprite("SparksDust", 4, 4, 0, typeof(ParallaxBackground));
+    effects.sparksDustPrefab.GetComponent<ParallaxBackground>().scrollSpeed = 0.5f;
+    effects.sparksDustPrefab.GetComponent<ParallaxBackground>().tileSizeZ = 4;
     effects.smokePrefab = sprite("Smoke", 4, 4, 0);
 
     var texts = game.GetComponent<TextController>();
@@ -270,6 +272,7 @@ public static class Scene {
 
   static GameObject backgroundMeme(string name) {
     var go = animated(name, 6, typeof(BackgroundMeme));
+    go.AddComponent<RandomOffsetAnimator>();
     go.GetComponent<SpriteRenderer>().size = new Vector2(2, 2);
     if (name == "WallyBackground") {
       go.AddComponent<AudioSource>().clip = clip("Wally", 2);

@@ -49,7 +49,7 @@ public class ChaosTests {
 
   [Fact]
   public void FireComesWhenTheScreenIsFullOfMemes() {
-    Play.Start("memes=" + string.Join(",", "Yolooo,Granma,Reporter,Kid,Brother,Approved,Chicken,Cowboy,DatBoi,Pizza,RedDance,SaxGuy"));
+    Play.Start("memes=" + string.Join(",", Scene.backgroundMemes));
     Play.Do("click Play");
     waitFor(() => Play.Object("Fire(Clone)"));
   }
