@@ -123,7 +123,6 @@ namespace UnityEngine {
     public static int Abs(int value) { return Math.Abs(value); }
     public static float Abs(float value) { return Math.Abs(value); }
     public static int Max(int a, int b) { return Math.Max(a, b); }
-    public static float Min(float a, float b) { return Math.Min(a, b); }
     public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 

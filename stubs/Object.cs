@@ -266,10 +266,6 @@ namespace UnityEngine {
       return Find(name);
     }
 
-    public Transform GetChild(int index) {
-      return children[index];
-    }
-
     public IEnumerator GetEnumerator() {
       return children.ToArray().GetEnumerator();
     }

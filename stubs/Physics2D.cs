@@ -20,7 +20,6 @@ namespace UnityEngine {
   public struct RaycastHit2D {
     public Collider2D collider;
     public Vector2 point;
-    public float distance;
 
     public Transform transform {
       get { return collider == null ? null : collider.transform; }
@@ -59,7 +58,7 @@ namespace UnityEngine {
         float enter = 0, exit = float.PositiveInfinity;
         if (slab(origin.x, d.x, b.min.x, b.max.x, ref enter, ref exit) && slab(origin.y, d.y, b.min.y, b.max.y, ref enter, ref exit) && enter <= nearest) {
           nearest = enter;
-          hit = new RaycastHit2D { collider = c, point = origin + d * enter, distance = enter };
+          hit = new RaycastHit2D { collider = c, point = origin + d * enter };
         }
       }
       return hit;

@@ -85,10 +85,6 @@ namespace UnityEngine {
     public void SetFloat(string name, float value) {
       floats[name] = value;
     }
-
-    public float GetFloat(string name) {
-      return floats.TryGetValue(name, out var value) ? value : 0;
-    }
   }
 
   public class RenderTexture : Object {
@@ -132,10 +128,6 @@ namespace UnityEngine {
       triggers.Add(name);
     }
 
-    public bool GetBool(string name) {
-      return triggers.Contains(name);
-    }
-
     public void SetFloat(string name, float value) {
       floats[name] = value;
     }
@@ -146,10 +138,6 @@ namespace UnityEngine {
 
     public void SetLayerWeight(int layerIndex, float weight) {
       layerWeights[layerIndex] = weight;
-    }
-
-    public float GetLayerWeight(int layerIndex) {
-      return layerWeights.TryGetValue(layerIndex, out var weight) ? weight : 1;
     }
 
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
