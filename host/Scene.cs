@@ -7,13 +7,14 @@ using UnityEngine.UI;
 /// CommonController and every prefab that the scripts take, with blank placeholder sprites.
 /// </summary>
 public static class Scene {
-  public const int MEMES_LAYER = 8;
-  public const int ENEMIES_LAYER = 9;
-  public const int WEAPONS_LAYER = 10;
+  const int MEMES_LAYER = 8;
+  const int ENEMIES_LAYER = 9;
+  const int WEAPONS_LAYER = 10;
 
   static Transform prefabs;
 
-  // The board memes by MemesController id: name, cost, and the MenuMeme that buys it ("" is free).
+  // The board memes by MemesController id, each with its cost on the board and in the memes menu;
+  // the first three are free.
   static readonly string[] memes = { "Doritos", "Doge", "Beard", "Wally", "Quickscope", "SmokeWeed", "WrongNumba", "Frog", "Sanic", "MtnDew", "Guns" };
   static readonly int[] costs = { 5, 7, 5, 10, 15, 12, 20, 8, 10, 12, 25 };
   static readonly int[] menuCosts = { 0, 0, 0, 300, 1000, 800, 1200, 400, 600, 700, 1500 };
@@ -29,7 +30,6 @@ public static class Scene {
     var cameraHolder = make("CameraHolder", null);
     var camera = make("Main Camera", cameraHolder.transform, typeof(Camera), typeof(MainCamera), typeof(Animator));
     camera.tag = "MainCamera";
-    camera.transform.localPosition = new Vector3(0, 0, -10);
     cameraHolder.SetActive(true);
     var canvas = make("CanvasUniq", null, typeof(RectTransform), typeof(Canvas));
     canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(2133, 1200);

@@ -82,7 +82,6 @@ public class CommonController : MonoBehaviour {
   }
 
   public void StartGame() {
-    OnHitUIMake();
     Destroy(menu);
     Instantiate(gamePrefab);
   }
