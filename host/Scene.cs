@@ -16,7 +16,7 @@ public static class Scene {
   // The board memes by MemesController id, each with its cost on the board and in the memes menu;
   // the first three are free.
   static readonly string[] memes = { "Doritos", "Doge", "Beard", "Wally", "Quickscope", "SmokeWeed", "WrongNumba", "Frog", "Sanic", "MtnDew", "Guns" };
-  static readonly int[] costs = { 5, 7, 5, 10, 15, 12, 20, 8, 10, 12, 25 };
+  static readonly int[] costs = { 3, 5, 3, 10, 15, 12, 20, 8, 10, 12, 25 };
   static readonly int[] menuCosts = { 0, 0, 0, 300, 1000, 800, 1200, 400, 600, 700, 1500 };
   // The background memes by EffectsController id, each bought in the memes menu.
   public static readonly string[] backgroundMemes = { "Yolooo", "Granma", "WallyBackground", "FrogBackground", "MtnDewBackground", "Reporter", "Kid",

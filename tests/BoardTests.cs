@@ -25,19 +25,20 @@ public class BoardTests {
     Play.Do("click Play", "click Doritos", "tap 2 1");
     var tiles = Play.Game.memes.memesOnTiles;
     Assert.Equal(new Vector3(2, 1), tiles[2][1].transform.position);
-    Assert.Equal(5, Play.Game.doritosCount);
+    Assert.Equal(7, Play.Game.doritosCount);
     Assert.Contains("Doritos can't be pressed now", Play.Do("click Doritos"));
-    Assert.Contains("Doge can't be pressed now", Play.Do("click Doge"));
     // A tile-bound meme refuses the occupied tile, and nothing is paid.
     Play.Do("click Beard", "tap 2 1");
     Assert.NotNull(tiles[2][1].GetComponent<Doritos>());
-    Assert.Equal(5, Play.Game.doritosCount);
+    Assert.Equal(7, Play.Game.doritosCount);
     // Choosing the item again deselects it.
     Play.Do("click Beard", "tap 3 1");
     Assert.Null(tiles[3][1]);
     Play.Do("click Beard", "tap 3 1");
     Assert.Equal("Beard(Clone)", tiles[3][1].name);
-    Assert.Equal(0, Play.Game.doritosCount);
+    Assert.Equal(4, Play.Game.doritosCount);
+    // The 4 doritos left don't cover a Doge.
+    Assert.Contains("Doge can't be pressed now", Play.Do("click Doge"));
   }
 
   [Fact]
@@ -46,7 +47,7 @@ public class BoardTests {
     Play.Do("click Play", "click Doritos", "tap 0 0", "click DeleteBoardItem", "tap 0 0");
     Assert.Null(Play.Game.memes.memesOnTiles[0][0]);
     Assert.Empty(Play.Each<Doritos>());
-    Assert.Equal(5, Play.Game.doritosCount);
+    Assert.Equal(7, Play.Game.doritosCount);
   }
 
   [Fact]
@@ -58,7 +59,7 @@ public class BoardTests {
     Play.Do("wait 6");
     Assert.Single(GameObject.FindGameObjectsWithTag("DoritosChips"));
     Play.Tap(chips[0].transform.position);
-    Assert.Equal(6, Play.Game.doritosCount);
+    Assert.Equal(8, Play.Game.doritosCount);
     Assert.Equal(1, Play.Game.pointsCount);
     Assert.Empty(GameObject.FindGameObjectsWithTag("DoritosChips"));
     Play.Do("wait 5.1");
@@ -70,6 +71,6 @@ public class BoardTests {
     Play.Start("memes=DoritosBackground");
     Play.Do("click Play", "click Doritos", "tap 0 0", "wait 5.1");
     Play.Tap(GameObject.FindGameObjectsWithTag("DoritosChips")[0].transform.position);
-    Assert.Equal(7, Play.Game.doritosCount);
+    Assert.Equal(9, Play.Game.doritosCount);
   }
 }
