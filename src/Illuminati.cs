@@ -71,7 +71,7 @@ public class Illuminati : MonoBehaviour {
                 }
             }
             animator.SetFloat("SpeedMultiplier", speedMultiplier);
-            currentSpeed = speedMultiplier * speed;
+            currentSpeed = speedMultiplier * speed * (isRotating ? 2 : 1);
 
             if (illuminati) {
                 // Maps the multiplier to a 0..1 layer weight. For example, 0.55 with a floor of
@@ -150,6 +150,8 @@ public class Illuminati : MonoBehaviour {
     }
 
     public void OnAttack(int damage, bool explosion) {
+        // Destroy is deferred, so a hit after the killing one in the same frame must not die again.
+        if (health <= 0) return;
         // Slots are tried in the order cap, glass, joint. Gear returns leftover damage. A negative
         // value means it absorbed the hit and stays. Zero or more removes it, and a positive rest
         // passes to the next slot, then to health.

@@ -52,6 +52,8 @@ public class MainCamera : MonoBehaviour {
 
     public void StopShake() {
         StopCoroutine(shake);
+        Camera.main.transform.localPosition = Vector3.zero;
+        Camera.main.transform.localRotation = Quaternion.identity;
     }
 
     public void OnExplode() {

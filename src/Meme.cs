@@ -14,6 +14,8 @@ public class Meme : MonoBehaviour {
     }
 
     public void OnAttack(int damage) {
+        // Destroy is deferred, so a hit after the killing one in the same frame must not die again.
+        if (health <= 0) return;
         health -= damage;
         checkDeath();
         // Destroy is deferred to the end of the frame, so triggering the animation after death is

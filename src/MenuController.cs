@@ -51,7 +51,7 @@ public class MenuController : MonoBehaviour {
     if (Input.GetKeyDown(KeyCode.Escape)) {
       // While the memes menu is showing, Escape closes it instead of quitting the app.
       if (memesMenuCanvas.gameObject.activeInHierarchy) {
-        CloseMemesMenu();
+        if (!isMemesMenuTransition) CloseMemesMenu();
       } else {
         Application.Quit();
       }
@@ -119,6 +119,7 @@ public class MenuController : MonoBehaviour {
     } else {
       Social.localUser.Authenticate(
         (success) => {
+          if (!success) return;
           CommonController.instance.ReportScore();
           Social.ShowLeaderboardUI();
       });

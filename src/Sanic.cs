@@ -32,7 +32,7 @@ public class Sanic : MonoBehaviour {
       // Sanic is not destroyed on contact, so it damages every matching enemy it passes.
       col.GetComponent<Illuminati>().OnAttack(damage);
 
-      var info = Physics2D.Raycast(transform.position, col.transform.position);
+      var info = Physics2D.Raycast(transform.position, col.transform.position - transform.position);
       if (info.collider != null) {
         GameController.instance.effects.OnHitMake(info.point);
       }

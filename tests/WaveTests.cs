@@ -28,12 +28,18 @@ public class WaveTests {
     Play.Start();
     Play.Do("click Play", "wait 0.1");
     var illuminaties = Play.Game.illuminaties;
-    illuminaties.countRound = 2;
+    illuminaties.countRound = 3;
     Play.Spawn(1, 1)[0].OnAttack(1);
     Assert.Equal(1, Play.Game.round);
-    Play.Spawn(1, 1)[0].OnAttack(1);
+    var last = Play.Spawn(1, 2);
+    // Two hits in one frame are one death.
+    last[0].OnAttack(1);
+    last[0].OnAttack(1);
+    Assert.Equal(1, Play.Game.round);
+    Assert.Equal(2, Play.Game.pointsCount);
+    last[1].OnAttack(1);
     Assert.Equal(2, Play.Game.round);
-    Assert.Equal(3, illuminaties.countRound);
+    Assert.Equal(4, illuminaties.countRound);
     Assert.Contains("RoundCounter: X2", Play.Do("show"));
   }
 
