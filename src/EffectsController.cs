@@ -122,9 +122,9 @@ public class EffectsController : MonoBehaviour {
     }
 
     public void SetUp() {
-        Vector3 loaclPosition = new Vector3(0, 0, 10);
-        this.coloredMask.transform.localPosition = loaclPosition;
-        this.vignettingMask.transform.localPosition = loaclPosition;
+        Vector3 localPosition = new Vector3(0, 0, 10);
+        this.coloredMask.transform.localPosition = localPosition;
+        this.vignettingMask.transform.localPosition = localPosition;
         Vector3 coloredMaskSize = this.coloredMask.GetComponent<SpriteRenderer>().bounds.size;
         // This stretches the mask sprite to cover the whole visible world, e.g. a world 16 wide
         // over a sprite 4 wide gives x scale 4.
@@ -379,9 +379,9 @@ public class EffectsController : MonoBehaviour {
             // The last long source is left out of the pick because it plays alongside the chosen
             // one as a separate track. The check below reads indexes 0 to 3, so the long prefab
             // needs at least five sources.
-            AudioSource currnet = ReactionLong[UnityEngine.Random.Range(0, ReactionLong.Length - 1)];
+            AudioSource current = ReactionLong[UnityEngine.Random.Range(0, ReactionLong.Length - 1)];
             if (!ReactionLong[0].isPlaying && !ReactionLong[1].isPlaying && !ReactionLong[2].isPlaying && !ReactionLong[3].isPlaying) {
-                currnet.Play();
+                current.Play();
                 if (!ReactionLong[ReactionLong.Length - 1].isPlaying) {
                     ReactionLong[ReactionLong.Length - 1].Play();
                 }

@@ -29,9 +29,9 @@ public class Guns : MonoBehaviour {
             Destroy(gameObject);
             // When it ends, every remaining Illuminati takes 100 damage, not just the first five.
             GameController.instance.effects.currentMemes.Remove(EffectsController.GUNS);
-            GameObject[] illuminavies = GameObject.FindGameObjectsWithTag("Illuminati");
-            for (int i = 0, len = illuminavies.Length; i < len; i++) {
-                illuminavies[i].GetComponent<Illuminati>().OnAttack(100);
+            GameObject[] illuminaties = GameObject.FindGameObjectsWithTag("Illuminati");
+            for (int i = 0, len = illuminaties.Length; i < len; i++) {
+                illuminaties[i].GetComponent<Illuminati>().OnAttack(100);
             }
         }
 	}
@@ -47,15 +47,15 @@ public class Guns : MonoBehaviour {
             position.y = Random.Range(game.min.y, game.max.y);
             game.effects.OnHitMake(position, false);
         }
-        GameObject[] illuminavies = GameObject.FindGameObjectsWithTag("Illuminati");
-        int len = illuminavies.Length;
+        GameObject[] illuminaties = GameObject.FindGameObjectsWithTag("Illuminati");
+        int len = illuminaties.Length;
         // Each burst damages at most five Illuminati, in the order FindGameObjectsWithTag returns
         // them.
         if (len > 5) {
             len = 5;
         }
         for (int i = 0; i < len; i++) {
-            illuminavies[i].GetComponent<Illuminati>().OnAttack(100);
+            illuminaties[i].GetComponent<Illuminati>().OnAttack(100);
         }
     }
 }

@@ -396,8 +396,8 @@ public class MemesController : MonoBehaviour {
             }
         }
         var doritosArray = GameObject.FindGameObjectsWithTag("DoritosChips");
-        foreach(GameObject doritosphc in doritosArray)
-            Destroy(doritosphc);
+        foreach(GameObject chips in doritosArray)
+            Destroy(chips);
         Destroy(backgroundMemesContainer);
     }
 }

@@ -48,22 +48,22 @@ public class WrongNumba : MonoBehaviour {
             // This final pass hits every enemy with no cap of five, and does not stop rotation.
             for (int i = 0, j = Illuminatis.Length; i < j; i++)
             {
-                Illuminati temp = Illuminatis[i].GetComponent<Illuminati>();
+                Illuminati enemy = Illuminatis[i].GetComponent<Illuminati>();
 
-                // If the Illuminati being hit has a protection script on them we need to destroythis on hit.
-                if (temp.protection.Length > 0)
+                // If the Illuminati being hit has a protection script on them we need to destroy this on hit.
+                if (enemy.protection.Length > 0)
                 {
-                    for (int l = temp.protection.Length, k = 0; k < l; k++)
+                    for (int l = enemy.protection.Length, k = 0; k < l; k++)
                     {
                         // Destroyed entries compare equal to null and are skipped.
-                        if (temp.protection[k] != null)
+                        if (enemy.protection[k] != null)
                         {
-                            Destroy(temp.protection[k]);
+                            Destroy(enemy.protection[k]);
                         }
                     }
                 }
 
-                foreach (Transform child in temp.illuminati.transform)
+                foreach (Transform child in enemy.illuminati.transform)
                 {
                     if (child.CompareTag("Gun"))
                     {
@@ -89,21 +89,21 @@ public class WrongNumba : MonoBehaviour {
 
         for (int i = 0; i < length; i++)
         {
-            Illuminati temp = Illuminatis[i].GetComponent<Illuminati>();
+            Illuminati enemy = Illuminatis[i].GetComponent<Illuminati>();
 
-            // If the Illuminati being hit has a protection script on them we need to destroythis on hit.
-            if (temp.protection.Length > 0)
+            // If the Illuminati being hit has a protection script on them we need to destroy this on hit.
+            if (enemy.protection.Length > 0)
             {
-                for (int l = temp.protection.Length, k = 0; k < l; k++)
+                for (int l = enemy.protection.Length, k = 0; k < l; k++)
                 {
-                    if(temp.protection[k] != null)
+                    if(enemy.protection[k] != null)
                     {
-                        Destroy(temp.protection[k]);
+                        Destroy(enemy.protection[k]);
                     }
                 }
             }
 
-            foreach (Transform child in temp.illuminati.transform)
+            foreach (Transform child in enemy.illuminati.transform)
             {
                 if (child.CompareTag("Gun"))
                 {
@@ -111,9 +111,9 @@ public class WrongNumba : MonoBehaviour {
                     break;
                 }
             }
-            if(temp.isRotating)
+            if(enemy.isRotating)
             {
-                temp.StopRotating();
+                enemy.StopRotating();
             }
         }
     }
