@@ -57,7 +57,7 @@ public class IlluminatiController : MonoBehaviour {
 		countFromRound++;
         // The lane, 0..4, is also the y coordinate. A sorting order of 5 - lane draws lower lanes
         // in front.
-        int lane = Random.Range(0, 5);
+        int lane = Random.Range(0, GameController.HEIGHT);
         GameObject illuminatiObject = Instantiate(illuminatiPrefab, new Vector3(spawnXCoord, lane, zIndex), Quaternion.identity) as GameObject;
         // The upper bound is exclusive, so round 1 spawns bare enemies. Rotation (bit 8) needs
         // round 9 or later, and the gun (bit 16) needs round 17 or later.
@@ -69,22 +69,22 @@ public class IlluminatiController : MonoBehaviour {
         illuminati.illuminati = illuminatiObject.transform.Find("Illuminati").gameObject;
         if (protectionVariant != 0) {
             illuminati.protection = new GameObject[3];
-            if ((protectionVariant & 0x01) == 0x01) {
+            if ((protectionVariant & JOINT) == JOINT) {
                 GameObject proto = Instantiate(jointPrefab, illuminati.illuminati.transform, false) as GameObject;
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
-                illuminati.protection[2] = proto;
+                illuminati.protection[Illuminati.PROTECT_JOINT] = proto;
             }
-            if ((protectionVariant & 0x02) == 0x02) {
+            if ((protectionVariant & GLASS) == GLASS) {
                 GameObject proto = Instantiate(glassPrefab, illuminati.illuminati.transform, false) as GameObject;
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
-                illuminati.protection[1] = proto;
+                illuminati.protection[Illuminati.PROTECT_GLASS] = proto;
             }
-            if ((protectionVariant & 0x04) == 0x04) {
+            if ((protectionVariant & CAP) == CAP) {
                 GameObject proto = Instantiate(capPrefab, illuminati.illuminati.transform, false) as GameObject;
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
-                illuminati.protection[0] = proto;
+                illuminati.protection[Illuminati.PROTECT_CAP] = proto;
             }
-            if ((protectionVariant & 0x08) == 0x08) illuminati.isRotating = true;
+            if ((protectionVariant & ROTATED) == ROTATED) illuminati.isRotating = true;
 
             if ((protectionVariant & GUN) == GUN) {
                 GameObject gun = Instantiate(gunPrefab, illuminati.illuminati.transform, false) as GameObject;

@@ -147,23 +147,23 @@ public class MemesController : MonoBehaviour {
 
     private void getEnabledMemes() {
         enabledMemes = CommonController.instance.enabledMemes;
-        // An enabled background with id 8 doubles the chips per tap.
-        if (CommonController.instance.enabledMemesBackground.Contains(8)) {
+        // An enabled Doritos background doubles the chips per tap.
+        if (CommonController.instance.enabledMemesBackground.Contains(EffectsController.DORITOS)) {
             doritosCount = 2;
         }
     }
 
     private void createTiles() {
         // Tiles are placed at (column, row). memesOnTiles is indexed [column][row], 9 by 5.
-        for (int j = 0; j < 5; j++) {
-            for (int i = 0; i < 9; i++) {
+        for (int j = 0; j < GameController.HEIGHT; j++) {
+            for (int i = 0; i < GameController.WIDTH; i++) {
                 GameObject tile = Instantiate(tilePrefab, new Vector3(i, j), Quaternion.identity) as GameObject;
                 tiles.Add(tile);
             }
         }
-        memesOnTiles = new GameObject[9][];
-        for (int i = 0; i < 9; i++) {
-            memesOnTiles[i] = new GameObject[5];
+        memesOnTiles = new GameObject[GameController.WIDTH][];
+        for (int i = 0; i < GameController.WIDTH; i++) {
+            memesOnTiles[i] = new GameObject[GameController.HEIGHT];
         }
     }
 
@@ -387,8 +387,8 @@ public class MemesController : MonoBehaviour {
         foreach (var tile in tiles) {
             Destroy(tile);
         }
-        for (int i = 0; i < 9; i++) {
-            for (int j = 0; j < 5; j++) {
+        for (int i = 0; i < GameController.WIDTH; i++) {
+            for (int j = 0; j < GameController.HEIGHT; j++) {
                 if (memesOnTiles[i][j] != null) {
                     Destroy(memesOnTiles[i][j]);
                     memesOnTiles[i][j] = null;

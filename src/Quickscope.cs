@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Marker -3 stays in currentMemes while this object exists. It first rises to local y 0.
+/// Marker QUICKSCOPE stays in currentMemes while this object exists. It first rises to local y 0.
 /// </summary>
 public class Quickscope : MonoBehaviour {
   public GameObject babySoundPrefab;
@@ -17,7 +17,7 @@ public class Quickscope : MonoBehaviour {
   public string text = "QUICKSCOPE 360";
 
   void Start() {
-    GameController.instance.effects.currentMemes.Add(-3);
+    GameController.instance.effects.currentMemes.Add(EffectsController.QUICKSCOPE);
   }
 
   void Update() {
@@ -30,8 +30,8 @@ public class Quickscope : MonoBehaviour {
             * Time.deltaTime, 0);
         } else {
           Destroy(gameObject);
-          // Removes the same -3 marker that Start added.
-          GameController.instance.effects.currentMemes.Remove(-3);
+          // Removes the same marker that Start added.
+          GameController.instance.effects.currentMemes.Remove(EffectsController.QUICKSCOPE);
           return;
         }
       }
