@@ -20,7 +20,7 @@ public class Doritos : MonoBehaviour {
     if (!isChipsPossible) return;
     time -= Time.deltaTime;
     if (time < 0) {
-      var chips = Instantiate(chipsPrefab, transform.position + chipsOffset, Quaternion.identity) as GameObject;
+      var chips = Instantiate(chipsPrefab, transform.position + chipsOffset, Quaternion.identity);
       chips.GetComponent<DoritosChips>().doritos = this;
       GameController.instance.memes.doritos.Add(chips);
       isChipsPossible = false;

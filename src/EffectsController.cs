@@ -78,8 +78,8 @@ public class EffectsController : MonoBehaviour {
         this.game = GameController.instance;
         // Both masks are parented to the main camera so they follow it; SetUp later places and
         // scales them.
-        this.coloredMask = (Instantiate(this.coloredMaskPrefab, Camera.main.transform) as GameObject).GetComponent<ColoredMask>();
-        this.vignettingMask = (Instantiate(this.vignettingMaskPrefab, Camera.main.transform) as GameObject).GetComponent<VignettingMask>();
+        this.coloredMask = Instantiate(this.coloredMaskPrefab, Camera.main.transform).GetComponent<ColoredMask>();
+        this.vignettingMask = Instantiate(this.vignettingMaskPrefab, Camera.main.transform).GetComponent<VignettingMask>();
         this.mainCamera = Camera.main.GetComponent<MainCamera>();
         this.mainCameraAnimator = Camera.main.GetComponent<Animator>();
         // Each prefab carries several AudioSource components, and each one is a reaction clip to
@@ -157,24 +157,24 @@ public class EffectsController : MonoBehaviour {
         // ScreenToWorldPoint returns the camera's z, so z is reset to put the hit on the gameplay
         // plane.
         position.z = 0;
-        GameObject go = Instantiate(this.hit, position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(this.hit, position, Quaternion.identity);
         if (!isSound) {
             go.GetComponent<Hit>().isSound = false;
         }
     }
 
     public void OnSparks(Vector3 position) {
-        GameObject go = Instantiate(this.sparksPrefab, position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(this.sparksPrefab, position, Quaternion.identity);
         Destroy(go, 0.5f);
     }
 
     public void OnSparksLarge(Vector3 position) {
-        GameObject go = Instantiate(this.sparksLargePrefab, position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(this.sparksLargePrefab, position, Quaternion.identity);
         Destroy(go, 0.5f);
     }
 
     public void OnParts(Vector3 position) {
-        GameObject go = Instantiate(this.partsPrefab, position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(this.partsPrefab, position, Quaternion.identity);
         Destroy(go, 0.5f);
     }
 
@@ -190,7 +190,6 @@ public class EffectsController : MonoBehaviour {
             if (this.chaosExtraValue > 1) {
                 this.chaosExtraValue = 1;
             }
-            IlluminatiController illuminaties = GameController.instance.illuminaties;
             
             this.coloredMask.calculateEffects(chaosValue);
             // The vignette mixes 70% of main chaos with 30% of clutter chaos.
@@ -215,10 +214,7 @@ public class EffectsController : MonoBehaviour {
         int randomMeme = -1;
         // This refuses to spawn once the container holds more children than there are enabled
         // memes.
-        if (this.getBackgroundMemesCount() <= enabledMemes.Count) {
-        } else {
-            return;
-        }
+        if (this.getBackgroundMemesCount() > enabledMemes.Count) return;
         if (enabledMemes.Count > 0) {
             int repeat = 0;
             // Up to six random picks look for an id not already on screen; if all hit duplicates,
@@ -230,7 +226,7 @@ public class EffectsController : MonoBehaviour {
                     return;
                 }
             } while (this.currentMemes.Contains(randomMeme));
-            GameObject go = Instantiate(this.memesPrefabs[randomMeme], this.game.memes.backgroundMemesContainer.transform) as GameObject;
+            GameObject go = Instantiate(this.memesPrefabs[randomMeme], this.game.memes.backgroundMemesContainer.transform);
             go.transform.localPosition = Vector3.zero;
             float scale = this.game.memes.backgroundMemesContainer.transform.localScale.x;
             if (randomMeme == GRANMA || randomMeme == REPORTER) {
@@ -294,7 +290,7 @@ public class EffectsController : MonoBehaviour {
                     float randomPosition = UnityEngine.Random.Range(min, randomMax);
                     lp.x = randomPosition;
                     go.transform.localPosition = lp;
-                    GameObject go2 = Instantiate(this.memesPrefabs[randomMeme], this.game.memes.backgroundMemesContainer.transform) as GameObject;
+                    GameObject go2 = Instantiate(this.memesPrefabs[randomMeme], this.game.memes.backgroundMemesContainer.transform);
                     lp.x = -randomPosition;
                     go2.transform.localPosition = lp;
                     // The copy is parented to the first one so it goes with it, but localPosition
@@ -317,7 +313,7 @@ public class EffectsController : MonoBehaviour {
         // The full-screen fire and the fire particles each have an independent 50% chance per
         // tick, and each only while its id is not already on screen.
         if (!this.currentMemes.Contains(FIRE) && UnityEngine.Random.Range(0, 2) == 1) {
-            GameObject fire = Instantiate(this.explosion2Prefab, new Vector3(), Quaternion.identity) as GameObject;
+            GameObject fire = Instantiate(this.explosion2Prefab, new Vector3(), Quaternion.identity);
             SpriteRenderer fireRenderer = fire.GetComponent<SpriteRenderer>();
             if (UnityEngine.Random.Range(0, 2) == 1) {
                 fireRenderer.flipX = true;
@@ -338,8 +334,7 @@ public class EffectsController : MonoBehaviour {
         }
         if (!this.currentMemes.Contains(FIRE_PARTICLE) && UnityEngine.Random.Range(0, 2) == 1) {
             GameObject fp = GameObject.Instantiate(this.fireParticlePrefab);
-            BackgroundMeme bm = fp.GetComponent<BackgroundMeme>();
-            bm.SetId(FIRE_PARTICLE);
+            fp.GetComponent<BackgroundMeme>().SetId(FIRE_PARTICLE);
             this.currentMemes.Add(FIRE_PARTICLE);
         }
     }

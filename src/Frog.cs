@@ -15,7 +15,7 @@ public class Frog : MonoBehaviour {
             // stays negative and checks again every frame.
             RaycastHit2D hit = Physics2D.Raycast(this.transform.position, Vector2.right, 10, GameController.instance.enemiesMask);
             if (hit.transform != null) {
-               GameObject go = Instantiate(this.jointWeaponPrefab, this.transform.position + spawnOffset, Quaternion.identity) as GameObject;
+               GameObject go = Instantiate(this.jointWeaponPrefab, this.transform.position + spawnOffset, Quaternion.identity);
                 // The projectile copies the frog's sorting order so it draws on the same layer.
                 go.GetComponent<SpriteRenderer>().sortingOrder = this.GetComponent<SpriteRenderer>().sortingOrder;
                 time = timeToNextAttack;

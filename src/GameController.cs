@@ -86,10 +86,10 @@ public class GameController : MonoBehaviour {
 		this.texts = this.GetComponent<TextController> ();
 		this.illuminaties = this.GetComponent<IlluminatiController>();
 
-		this.confirm = Instantiate (this.confirm, new Vector3(-1.1f, 2.5f, 0), Quaternion.identity) as GameObject;
+		this.confirm = Instantiate (this.confirm, new Vector3(-1.1f, 2.5f, 0), Quaternion.identity);
 
 		this.cameraHolder = GameObject.Find ("CameraHolder");
-		canvas = (GameObject)GameObject.Instantiate (gameCanvas);
+		canvas = GameObject.Instantiate (gameCanvas);
 		this.canvas.GetComponent<Canvas> ().worldCamera = Camera.main;
 
 		GameObject topPanel = canvas.transform.FindChild ("TopPanel").gameObject;

@@ -19,7 +19,7 @@ public class Gun : MonoBehaviour {
             // one it checks every frame.
             RaycastHit2D hit = Physics2D.Raycast(this.transform.position, Vector2.left, 5, GameController.instance.memesMask);
             if (hit.collider != null) {
-                GameObject go = Instantiate(this.gunFirePrefab, this.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(this.gunFirePrefab, this.transform.position, Quaternion.identity);
                 go.GetComponent<SpriteRenderer>().sortingOrder = this.GetComponent<SpriteRenderer>().sortingOrder;
                 // The muzzle effect is parented to the gun and removed after one cycle of its
                 // first animator state.

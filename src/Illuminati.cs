@@ -82,14 +82,12 @@ public class Illuminati : MonoBehaviour {
                     // A non-empty gear array must have exactly three slots.
                     for (int i = 0; i < 3; i++) {
                         if (protection[i]) {
-                            Protection protection1 = protection[i].GetComponent<Protection>();
-                            protection1.SetStoppedWeight(weight);
+                            protection[i].GetComponent<Protection>().SetStoppedWeight(weight);
                         }
                     }
                 }
                 if (gun) {
-                    Animator animator1 = gun.GetComponent<Animator>();
-                    animator1.SetLayerWeight(1, weight);
+                    gun.GetComponent<Animator>().SetLayerWeight(1, weight);
                 }
             }
         }
@@ -106,7 +104,7 @@ public class Illuminati : MonoBehaviour {
 		} else {
             // While standing, a ray of one unit toward the defenders checks that the target is
             // still there. If nothing is hit, walking resumes.
-            RaycastHit2D hit = Physics2D.Raycast(transform.position, new Vector2(direction, 0f), 1f, (int)enemyMask);
+            RaycastHit2D hit = Physics2D.Raycast(transform.position, new Vector2(direction, 0f), 1f, enemyMask);
             if (hit.transform == null) {
                 isStay = false;
             } else  if (time < 0) {
@@ -121,7 +119,7 @@ public class Illuminati : MonoBehaviour {
 
 	private void OnTriggerEnter2D(Collider2D col) {
         // This compares for equality with the mask, so the mask must hold a single layer.
-        if ((1 << col.gameObject.layer) == (int)enemyMask) { 
+        if ((1 << col.gameObject.layer) == enemyMask) { 
 		    int sortingOrder = col.gameObject.GetComponent<SpriteRenderer>().sortingOrder;
 		    // A matching sorting order means the same lane.
 		    if (sortingOrder == this.sortingOrder) {
@@ -158,8 +156,7 @@ public class Illuminati : MonoBehaviour {
         if (protection.Length > 0) {
             for (int i = 0; i < 3; i++) {
                 if (protection[i] != null) {
-                    Protection protection1 = protection[i].GetComponent<Protection>();
-                    damage = protection1.OnAttack(damage);
+                    damage = protection[i].GetComponent<Protection>().OnAttack(damage);
                     if (damage >= 0) {
                         protection[i] = null;
                         if (damage > 0) continue;

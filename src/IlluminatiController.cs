@@ -58,7 +58,7 @@ public class IlluminatiController : MonoBehaviour {
         // The lane, 0..4, is also the y coordinate. A sorting order of 5 - lane draws lower lanes
         // in front.
         int lane = Random.Range(0, GameController.HEIGHT);
-        GameObject illuminatiObject = Instantiate(illuminatiPrefab, new Vector3(spawnXCoord, lane, zIndex), Quaternion.identity) as GameObject;
+        GameObject illuminatiObject = Instantiate(illuminatiPrefab, new Vector3(spawnXCoord, lane, zIndex), Quaternion.identity);
         // The upper bound is exclusive, so round 1 spawns bare enemies. Rotation (bit 8) needs
         // round 9 or later, and the gun (bit 16) needs round 17 or later.
         int protectionVariant = Random.Range(0, game.round);
@@ -70,24 +70,24 @@ public class IlluminatiController : MonoBehaviour {
         if (protectionVariant != 0) {
             illuminati.protection = new GameObject[3];
             if ((protectionVariant & JOINT) == JOINT) {
-                GameObject proto = Instantiate(jointPrefab, illuminati.illuminati.transform, false) as GameObject;
+                GameObject proto = Instantiate(jointPrefab, illuminati.illuminati.transform, false);
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
                 illuminati.protection[Illuminati.PROTECT_JOINT] = proto;
             }
             if ((protectionVariant & GLASS) == GLASS) {
-                GameObject proto = Instantiate(glassPrefab, illuminati.illuminati.transform, false) as GameObject;
+                GameObject proto = Instantiate(glassPrefab, illuminati.illuminati.transform, false);
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
                 illuminati.protection[Illuminati.PROTECT_GLASS] = proto;
             }
             if ((protectionVariant & CAP) == CAP) {
-                GameObject proto = Instantiate(capPrefab, illuminati.illuminati.transform, false) as GameObject;
+                GameObject proto = Instantiate(capPrefab, illuminati.illuminati.transform, false);
                 proto.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
                 illuminati.protection[Illuminati.PROTECT_CAP] = proto;
             }
             if ((protectionVariant & ROTATED) == ROTATED) illuminati.isRotating = true;
 
             if ((protectionVariant & GUN) == GUN) {
-                GameObject gun = Instantiate(gunPrefab, illuminati.illuminati.transform, false) as GameObject;
+                GameObject gun = Instantiate(gunPrefab, illuminati.illuminati.transform, false);
                 gun.GetComponent<SpriteRenderer>().sortingOrder = 5 - lane;
                 illuminati.gun = gun;
             }

@@ -22,7 +22,7 @@ public class JointWeapon : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D col) {
         // Only an enemy-layer object in the same lane counts. The first hit slows the enemy and
         // consumes the projectile.
-        if (col.gameObject.GetComponent<SpriteRenderer>().sortingOrder == sortingOrder && (1 << col.gameObject.layer) == (int)GameController.instance.enemiesMask) {
+        if (col.gameObject.GetComponent<SpriteRenderer>().sortingOrder == sortingOrder && (1 << col.gameObject.layer) == GameController.instance.enemiesMask) {
             col.gameObject.GetComponent<Illuminati>().Stop();
             var effectPosition = (transform.position + col.transform.position) / 2;
             GameController.instance.effects.OnHitMake(effectPosition);

@@ -138,7 +138,7 @@ public class MemesController : MonoBehaviour {
     private void findAllObjects() {
         // Replaces the prefab reference with an instance parented to the camera, so it moves with
         // the camera.
-        backgroundMemesContainer = Instantiate(backgroundMemesContainer, Camera.main.transform) as GameObject;
+        backgroundMemesContainer = Instantiate(backgroundMemesContainer, Camera.main.transform);
         backgroundMemesContainer.transform.localPosition = new Vector3(0, 2, 10);
         // An object named DeleteBoardItem must exist in the scene.
         deleteBoardItem = GameObject.Find("DeleteBoardItem");
@@ -157,7 +157,7 @@ public class MemesController : MonoBehaviour {
         // Tiles are placed at (column, row). memesOnTiles is indexed [column][row], 9 by 5.
         for (int j = 0; j < GameController.HEIGHT; j++) {
             for (int i = 0; i < GameController.WIDTH; i++) {
-                GameObject tile = Instantiate(tilePrefab, new Vector3(i, j), Quaternion.identity) as GameObject;
+                GameObject tile = Instantiate(tilePrefab, new Vector3(i, j), Quaternion.identity);
                 tiles.Add(tile);
             }
         }
@@ -176,7 +176,7 @@ public class MemesController : MonoBehaviour {
         memesBoardContainer.GetComponent<RectTransform>().sizeDelta = sizeDelta;
         foreach (var id in enabledMemes) {
             // memesBoardItemPrefab is indexed by meme id, so it must cover every enabled id.
-            GameObject memesBoardItem = Instantiate(memesBoardItemPrefab[id], Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject memesBoardItem = Instantiate(memesBoardItemPrefab[id], Vector3.zero, Quaternion.identity);
             memesBoardItem.transform.SetParent(memesBoardContainer.transform, false);
             memesBoardItem.transform.localPosition = new Vector3(80, -50 - 100 * i, 0);
             memesBoardItem.GetComponent<RectTransform>().sizeDelta = new Vector2(160, 100);
@@ -207,7 +207,7 @@ public class MemesController : MonoBehaviour {
         }
         GameObject prefab = borderPrefab;
         if (id == REMOVE) prefab = borderDeletePrefab;
-        lastBorder = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+        lastBorder = Instantiate(prefab, Vector3.zero, Quaternion.identity);
         if (id == REMOVE) lastBorder.transform.SetParent(GameObject.Find("DeleteBoardItem").transform, false);
         if (id >= 0) {
             lastBorder.transform.SetParent(memesBoardItems[id].transform, false);
@@ -221,7 +221,7 @@ public class MemesController : MonoBehaviour {
         // Choosing quickscope shows a preview at once. Leaving quickscope for another id hides the
         // old preview.
         if (id == QUICKSCOPE) {
-            quickscope = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            quickscope = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity);
             quickscope.transform.SetParent(backgroundMemesContainer.transform, false);
             quickscope.transform.localPosition = new Vector3(0, -2, 0);
         }
@@ -278,7 +278,7 @@ public class MemesController : MonoBehaviour {
         switch (selectedMeme) {
         case DORITOS:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -287,7 +287,7 @@ public class MemesController : MonoBehaviour {
             break;
         case DOGE:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -296,7 +296,7 @@ public class MemesController : MonoBehaviour {
             break;
         case BEARD:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -305,7 +305,7 @@ public class MemesController : MonoBehaviour {
             break;
         case WALLY:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -318,16 +318,16 @@ public class MemesController : MonoBehaviour {
             break;
         case SMOKE_WEED:
             // This is parented to the background container, not the grid, so the tile stays free.
-            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity);
             memeObject.transform.SetParent(backgroundMemesContainer.transform, false);
             break;
         case WRONG_NUMBA:
-            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity);
             memeObject.transform.SetParent(backgroundMemesContainer.transform, false);
             break;
         case FROG:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -336,12 +336,12 @@ public class MemesController : MonoBehaviour {
             break;
         case SANIC:
             // Placed half a unit left of the tile and not recorded in the grid.
-            memeObject = Instantiate(selectedMemePrefab, new Vector3(x - 0.5f, y), Quaternion.identity) as GameObject;
+            memeObject = Instantiate(selectedMemePrefab, new Vector3(x - 0.5f, y), Quaternion.identity);
             memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
             break;
         case MTN_DEW:
             if (memeObject == null) {
-                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity) as GameObject;
+                memeObject = Instantiate(selectedMemePrefab, tile.transform.position, Quaternion.identity);
                 memeObject.GetComponent<SpriteRenderer>().sortingOrder = 5 - y;
                 memesOnTiles[x][y] = memeObject;
             } else {
@@ -349,7 +349,7 @@ public class MemesController : MonoBehaviour {
             }
             break;
         case GUNS:
-            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            memeObject = Instantiate(selectedMemePrefab, Vector3.zero, Quaternion.identity);
             memeObject.transform.SetParent(backgroundMemesContainer.transform, false);
             break;
         case REMOVE:

@@ -37,7 +37,7 @@ public class MtnDewWeapon : MonoBehaviour {
         if (info.transform != null) {
           for (int j = 0; j < 3; j++) {
             var gob = Instantiate(mtnDewBottlePrefab, transform.position
-              + spawnOffset, Quaternion.identity) as GameObject;
+              + spawnOffset, Quaternion.identity);
             // A sorting order 3 higher draws the bottles in front of the thrower.
             gob.GetComponent<SpriteRenderer>().sortingOrder = GetComponent<SpriteRenderer>()
               .sortingOrder + 3;

@@ -65,7 +65,7 @@ public class Quickscope : MonoBehaviour {
         if (randomShoot == 0) {
           noscopeSound = babySoundPrefab;
         }
-        var gobNoscope = (GameObject) Instantiate(noscopeSound);
+        var gobNoscope = Instantiate(noscopeSound);
         Destroy(gobNoscope, gobNoscope.GetComponent<AudioSource>().clip.length);
         time = 0.5f;
       }
@@ -78,8 +78,7 @@ public class Quickscope : MonoBehaviour {
     anim.SetTrigger("Shoot");
     // The shot lands 0.25 s after SetPosition. After the hit, time is reset to 0.5 s before it
     // slides away.
-    var length = 1f;
-    time = length * 0.25f;
+    time = 0.25f;
     isStartShooted = true;
   }
 

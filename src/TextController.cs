@@ -83,7 +83,7 @@ public class TextController : MonoBehaviour {
 
   public void plusText(int count, Vector3 from) {
     var pos = getRandomValues();
-    var gob = (GameObject) Instantiate(plusTextPrefab, Vector3.zero,
+    var gob = Instantiate(plusTextPrefab, Vector3.zero,
       Quaternion.identity);
     gob.transform.SetParent(canvas.transform, false);
     // Viewport coordinates 0..1 are shifted to -0.5..0.5, then scaled to canvas units. For
@@ -106,7 +106,7 @@ public class TextController : MonoBehaviour {
 
   public GameObject spawnText(string textString) {
     var pos = getRandomValues();
-    var gob = (GameObject) Instantiate(randomTextPrefab,
+    var gob = Instantiate(randomTextPrefab,
       new Vector3(pos.x, pos.y, 0), Quaternion.Euler(0,0,pos.z));
     var text = gob.transform.Find("Text").GetComponent<Text>();
     text.text = textString;
@@ -119,7 +119,7 @@ public class TextController : MonoBehaviour {
   }
 
   public void spawnConfirmText() {
-    confirmedUI = (GameObject) Instantiate(confirmedUIPrefab,
+    confirmedUI = Instantiate(confirmedUIPrefab,
       Camera.main.transform, false);
     confirmedUI.GetComponent<RectTransform>().sizeDelta = canvasSize;
   }

@@ -7,7 +7,7 @@ public class WallyBackground : MonoBehaviour {
     // Its own clip starts one second late. The wow sound plays at once and is removed after its
     // clip ends.
     GetComponent<AudioSource>().PlayDelayed(1);
-    var gob = (GameObject) Instantiate(wowSoundPrefab);
+    var gob = Instantiate(wowSoundPrefab);
     Destroy(gob, gob.GetComponent<AudioSource>().clip.length);
   }
 }
