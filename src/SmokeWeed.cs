@@ -6,8 +6,8 @@ public class SmokeWeed : MonoBehaviour {
   public string text = "SMOKE WEED EVERYDAY";
 
   /// <summary>
-  /// Lifetime equals the length of the current layer 0 state at Start. Enemies stay stopped and SMOKE_WEED
-  /// stays listed until it ends.
+  /// Lifetime equals the length of the current layer 0 state at Start. Enemies stay stopped and
+  /// SMOKE_WEED stays listed until it ends.
   /// </summary>
   void Start() {
     time = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
